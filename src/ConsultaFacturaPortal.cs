@@ -112,7 +112,7 @@ namespace Common.Querys
             sql.Append(String.Join(",", valueProductos)).Append(";");
 
             // Insert(0) prepends, so the update added here ends up after the delete added next.
-            sql.Insert(0, String.Format("update {0} set estatus=@estatus,estatusElemento=@estatusElemento,consecutivoElemento=@consecutivoElemento,fechaElemento=@fechaElemento,idElemento=@idElemento where idFacturaPortal=@idFacturaPortal; ", Tablas.FACTURA_PORTAL));
+            sql.Insert(0, String.Format("update {0} set estatus=@estatus,estatusElemento=@estatusElemento,consecutivoElemento=@consecutivoElemento,fechaElemento=@fechaElemento,idElemento=@idElemento where idFacturaPortal=@idFacturaPortal; ", Tablas.PORTAL_FACTURAS));
             sql.Insert(0, String.Format("delete from {0} where idFacturaPortal=@idFacturaPortal; ", Tablas.PRODUCTO_CONTPAQI));
 
             return sql;

@@ -1,0 +1,10 @@
+namespace Common.ValueObjects
+{
+    public enum EstatusCfdi
+    {
+        PENDIENTE,
+        PROCESAR,
+        TIMBRADO,
+        TODAS
+    }
+}
