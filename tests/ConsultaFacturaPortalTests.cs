@@ -43,7 +43,8 @@ namespace Common.Tests
         public void programacionPendienteProcesarYComentarios()
         {
             programar(1, "F1", 3, null, null, EstatusCfdi.PENDIENTE);
-            programar(2, "F2", 2, "A", 7, EstatusCfdi.PENDIENTE);
+            programar(2, "F2", 2, "A", null, EstatusCfdi.PENDIENTE);
+            programar(4, "F4", 2, null, 7, EstatusCfdi.PENDIENTE);
             programar(3, "F3", 1, "C", 1, EstatusCfdi.PROCESAR);
 
             DataRow porCodigo = bd.ejecutar(consulta.buscarProgramacion("F1"), "@codigoFacturacion", "F1").Rows[0];
