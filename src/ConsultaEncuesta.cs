@@ -57,10 +57,9 @@ namespace Common.Querys
                 sql.Append("COALESCE(MAX((case  C.consecutivo when 4 then respuesta end)),0) as 'Descarga con danos', ");
                 sql.Append("COALESCE(MAX((case  C.consecutivo when 5 then respuesta end)),0) as 'Calificacion general', ");
                 sql.Append("A.observaciones as Sugerencias ");
-                // Table names are literal; the format argument has no placeholder and is not used.
-                sql.Append(String.Format("from \tencuestaelemento A ", Tablas.ENCUESTA_ELEMENTO));
-                sql.Append(String.Format("inner\tjoin respuestaencuesta B on (A.idElemento=B.idElemento and A.tipoEncuesta = @tipoEncuesta and A.tipoEncuesta=B.tipo) ", Tablas.ENCUESTA_ELEMENTO));
-                sql.Append(String.Format("inner\tjoin encuesta C on (B.idPreguntaEncuesta=C.idEncuesta and A.tipoEncuesta=C.tipo) ", Tablas.ENCUESTA_ELEMENTO));
+                sql.Append(String.Format("from \t{0} A ", Tablas.ENCUESTA_ELEMENTO));
+                sql.Append(String.Format("inner\tjoin {0} B on (A.idElemento=B.idElemento and A.tipoEncuesta = @tipoEncuesta and A.tipoEncuesta=B.tipo) ", Tablas.RESPUESTA_ENCUESTA));
+                sql.Append(String.Format("inner\tjoin {0} C on (B.idPreguntaEncuesta=C.idEncuesta and A.tipoEncuesta=C.tipo) ", Tablas.ENCUESTA));
                 // Dates are compared as 'yyyy-MM-dd' text, so both bounds are inclusive whole
                 // days.
                 sql.Append("where DATE_FORMAT(A.fechaCreacion,'%Y-%m-%d') between @fechaInicio and @fechaFin ");
@@ -83,9 +82,9 @@ namespace Common.Querys
                 sql.Append("COALESCE(MAX((case  C.consecutivo when 8 then respuesta end)),0) as 'Como calificaria al chofer', ");
                 sql.Append("COALESCE(MAX((case  C.consecutivo when 9 then respuesta end)),0) as 'Calificacion general ', ");
                 sql.Append("A.observaciones as Sugerencias ");
-                sql.Append(String.Format("from \tencuestaelemento A ", Tablas.ENCUESTA_ELEMENTO));
-                sql.Append(String.Format("inner\tjoin respuestaencuesta B on (A.idElemento=B.idElemento and A.tipoEncuesta = @tipoEncuesta and A.tipoEncuesta=B.tipo) ", Tablas.ENCUESTA_ELEMENTO));
-                sql.Append(String.Format("inner\tjoin encuesta C on (B.idPreguntaEncuesta=C.idEncuesta and A.tipoEncuesta=C.tipo) ", Tablas.ENCUESTA_ELEMENTO));
+                sql.Append(String.Format("from \t{0} A ", Tablas.ENCUESTA_ELEMENTO));
+                sql.Append(String.Format("inner\tjoin {0} B on (A.idElemento=B.idElemento and A.tipoEncuesta = @tipoEncuesta and A.tipoEncuesta=B.tipo) ", Tablas.RESPUESTA_ENCUESTA));
+                sql.Append(String.Format("inner\tjoin {0} C on (B.idPreguntaEncuesta=C.idEncuesta and A.tipoEncuesta=C.tipo) ", Tablas.ENCUESTA));
                 sql.Append("where DATE_FORMAT(A.fechaCreacion,'%Y-%m-%d') between @fechaInicio and @fechaFin ");
                 sql.Append("group \tby A.nombreCliente,A.fechaCreacion,A.tipoEncuesta ");
             }
@@ -105,9 +104,9 @@ namespace Common.Querys
                 sql.Append("COALESCE(MAX((case  C.consecutivo when 10 then respuesta end)),0) as Calificacion, ");
                 sql.Append("COALESCE(MAX((case  C.consecutivo when 11 then respuesta end)),0) as 'Volveria a comprar con Nosotros', ");
                 sql.Append("A.observaciones as Sugerencias ");
-                sql.Append(String.Format("from \tencuestaelemento A ", Tablas.ENCUESTA_ELEMENTO));
-                sql.Append(String.Format("inner\tjoin respuestaencuesta B on (A.idElemento=B.idElemento and A.tipoEncuesta = @tipoEncuesta and A.tipoEncuesta=B.tipo) ", Tablas.ENCUESTA_ELEMENTO));
-                sql.Append(String.Format("inner\tjoin encuesta C on (B.idPreguntaEncuesta=C.idEncuesta and A.tipoEncuesta=C.tipo) ", Tablas.ENCUESTA_ELEMENTO));
+                sql.Append(String.Format("from \t{0} A ", Tablas.ENCUESTA_ELEMENTO));
+                sql.Append(String.Format("inner\tjoin {0} B on (A.idElemento=B.idElemento and A.tipoEncuesta = @tipoEncuesta and A.tipoEncuesta=B.tipo) ", Tablas.RESPUESTA_ENCUESTA));
+                sql.Append(String.Format("inner\tjoin {0} C on (B.idPreguntaEncuesta=C.idEncuesta and A.tipoEncuesta=C.tipo) ", Tablas.ENCUESTA));
                 sql.Append("where DATE_FORMAT(A.fechaCreacion,'%Y-%m-%d') between @fechaInicio and @fechaFin ");
                 sql.Append("group \tby A.nombreCliente,A.fechaCreacion,A.tipoEncuesta ");
             }
