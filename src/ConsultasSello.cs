@@ -41,8 +41,7 @@ namespace Common.Querys
         public StringBuilder guardarEstructuraSucursal(){
             StringBuilder sql = new StringBuilder();
             
-            // Table name is literal rather than taken from Tablas.
-            sql.Append("insert into estructurasucursal(idEstructuraSucursal,codigo,nombreArchivoCarpeta,nivel,porcentaje,padre,rutaFisica,usuarioCreacion,fechaCreacion,usuarioModificacion,fechaModificacion,consecutivo,tipoArchivo,permiteAgregar,codigoPrincipal)values ");
+            sql.Append(String.Format("insert into {0}(idEstructuraSucursal,codigo,nombreArchivoCarpeta,nivel,porcentaje,padre,rutaFisica,usuarioCreacion,fechaCreacion,usuarioModificacion,fechaModificacion,consecutivo,tipoArchivo,permiteAgregar,codigoPrincipal)values ", Tablas.ESTRUCTURA_SUCURSAL));
             sql.Append("(@idEstructuraSucursal,@codigo,@nombreArchivoCarpeta,@nivel,@porcentaje,@padre,@rutaFisica,@usuarioCreacion,@fechaCreacion,@usuarioModificacion,@fechaModificacion,@consecutivo,@tipoArchivo,@permiteAgregar,@codigoPrincipal) ");
             
             return sql;
